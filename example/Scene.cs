@@ -48,6 +48,7 @@ public static class Scene
         ui.startGameUI = Make("Start Game UI");
         ui.shopGameUI = Make("Shop Game UI");
         ui.restart = Make("Restart");
+        ui.restart.SetActive(false);
         ui.starScoreShopText = Label("Star Score Shop", "0");
         ui.starScoreText = Label("Star Score", "0");
         ui.lastScoreText = Label("Last Score", "0");

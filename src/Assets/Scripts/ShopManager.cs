@@ -86,7 +86,7 @@ public class ShopManager : MonoBehaviour
     {
         if (SaveManager.Instance.IsSpriteOwned(selectedSpriteIndex))
         {
-            SaveManager.Instance.UnlockSprite(index);
+            SaveManager.Instance.UnlockSprite(selectedSpriteIndex);
             SetCharacter(selectedSpriteIndex);
         }
         else if (GetComponent<GameManager>().starScore >= (colorCost[selectedSpriteIndex]))
