@@ -13,7 +13,7 @@ namespace UnityEngine
         {
             GameObject clone = new GameObject(original.name) { tag = original.tag };
             foreach (Component component in original.components)
-                clone.Add(component.CopyFor(clone));
+                clone.Add((Component)component.MemberwiseClone());
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             return clone;
@@ -36,7 +36,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = (Transform)new Transform().CopyFor(this);
+            transform = new Transform { gameObject = this };
             PlayerLoop.objects.Add(this);
         }
 
@@ -44,10 +44,11 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
 
-        public T AddComponent<T>() where T : Component, new() => (T)Add(new T().CopyFor(this));
+        public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
 
         internal Component Add(Component component)
         {
+            component.gameObject = this;
             components.Add(component);
             return component;
         }
@@ -82,7 +83,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject { get; private set; }
+        public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
@@ -93,13 +94,6 @@ namespace UnityEngine
             foreach (Transform child in transform)
                 found ??= child.GetComponentInChildren<T>();
             return found;
-        }
-
-        internal Component CopyFor(GameObject owner)
-        {
-            Component copy = (Component)MemberwiseClone();
-            copy.gameObject = owner;
-            return copy;
         }
     }
 
