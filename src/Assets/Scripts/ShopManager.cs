@@ -92,7 +92,7 @@ public class ShopManager : MonoBehaviour
         else if (GetComponent<GameManager>().starScore >= (colorCost[selectedSpriteIndex]))
         {
             SaveManager.Instance.UnlockSprite(selectedSpriteIndex);
-            GetComponent<GameManager>().starScore = GetComponent<GameManager>().starScore = GetComponent<GameManager>().starScore - (colorCost[selectedSpriteIndex]);
+            GetComponent<GameManager>().starScore = GetComponent<GameManager>().starScore - colorCost[selectedSpriteIndex];
             GetComponent<UIManager>().starScoreText.text = GetComponent<GameManager>().starScore.ToString();
             GetComponent<UIManager>().starScoreShopText.text = GetComponent<GameManager>().starScore.ToString();
             Debug.Log("bought");
