@@ -136,10 +136,6 @@ public class GameManager : MonoBehaviour
         if (currentScore >= highScore)
         {
             highScore = currentScore;
-        }
-        if (currentScore >= highScore)
-        {
-            highScore = currentScore;
             GetComponent<UIManager>().highScoreText.text = highScore.ToString();
             PlayerPrefs.SetInt("HighScore", highScore);
         }
