@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour
     private GameObject[] rightSide;
     private GameObject currentRight;
     private int rightIndex;
-    private Vector3 ls1 = new Vector3(0, 0.75f, 0);
+    private Vector3 switchOffset = new Vector3(0, 0.75f, 0);
     
     void Awake()
     {
@@ -61,13 +61,13 @@ public class GameManager : MonoBehaviour
         if (point10 == false)
         {
             rightIndex = UnityEngine.Random.Range(0, rightSide.Length + 1);
-            rrs1 = Instantiate(rightReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchRight").transform.position + ls1, Quaternion.AngleAxis(190, Vector3.up));
+            rrs1 = Instantiate(rightReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchRight").transform.position + switchOffset, Quaternion.AngleAxis(190, Vector3.up));
             rrs1.transform.localScale = new Vector3(0.75f, 0.75f, 0);
         }
         if (point20 == false)
         {
             rightIndex = UnityEngine.Random.Range(0, rightSide.Length + 2);
-            rrs2 = Instantiate(rightReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchRight").transform.position - ls1, Quaternion.AngleAxis(190, Vector3.up));
+            rrs2 = Instantiate(rightReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchRight").transform.position - switchOffset, Quaternion.AngleAxis(190, Vector3.up));
             rrs2.transform.localScale = new Vector3(0.75f, 0.75f, 0);
         }
     }
@@ -82,13 +82,13 @@ public class GameManager : MonoBehaviour
         if (point10 == false)
         {
             leftIndex = UnityEngine.Random.Range(0, leftSide.Length + 1);
-            lrs1 = Instantiate(leftReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchLeft").transform.position + ls1, Quaternion.identity);
+            lrs1 = Instantiate(leftReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchLeft").transform.position + switchOffset, Quaternion.identity);
             lrs1.transform.localScale = new Vector3(0.75f, 0.75f, 0);
         }
         if (point20 == false)
         {
             leftIndex = UnityEngine.Random.Range(0, leftSide.Length + 2);
-            lrs2 = Instantiate(leftReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchLeft").transform.position - ls1, Quaternion.identity);
+            lrs2 = Instantiate(leftReverseSwitch, GameObject.FindGameObjectWithTag("ReverseSwitchLeft").transform.position - switchOffset, Quaternion.identity);
             lrs2.transform.localScale = new Vector3(0.75f, 0.75f, 0);
         }
         
