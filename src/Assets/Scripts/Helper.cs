@@ -5,21 +5,21 @@ using UnityEngine;
 public static class Helper
 {
     //Serialize(saving) with this code
-    public static string Serialize<type>(this type toSerialize)
+    public static string Serialize<T>(this T toSerialize)
     {
-        XmlSerializer xmlserializer = new XmlSerializer(typeof(type));
+        XmlSerializer xmlserializer = new XmlSerializer(typeof(T));
         StringWriter writer = new StringWriter();
         xmlserializer.Serialize(writer, toSerialize);
         return writer.ToString();
     }
     //Deserialize(loading) with this code
-    public static type Deserialize<type>(this string toDeserialize)
+    public static T Deserialize<T>(this string toDeserialize)
     {
-        XmlSerializer xmlserializer = new XmlSerializer(typeof(type));
+        XmlSerializer xmlserializer = new XmlSerializer(typeof(T));
         StringReader reader = new StringReader(toDeserialize);
         XmlReaderSettings settings = new XmlReaderSettings();
         settings.DtdProcessing = DtdProcessing.Prohibit;
         settings.XmlResolver = null;
-        return (type)xmlserializer.Deserialize(XmlReader.Create(reader, settings));
+        return (T)xmlserializer.Deserialize(XmlReader.Create(reader, settings));
     }
 }
