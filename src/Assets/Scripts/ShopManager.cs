@@ -13,7 +13,6 @@ public class ShopManager : MonoBehaviour
     public Text buySetText;
     public Text notEnough;
     private int selectedSpriteIndex;
-    private int index;
 
     private int[] colorCost = new int[] { 0, 5, 10, 15, 20, 25, 30, 35, 40 };
 
